@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TimeSwitcherButton : MonoBehaviour {
+
+    public TOD_Sky sky;
+    
+    public float[] times = new float[]{0,8,12,20};
+    /// <summary>
+    /// Labels pair with times by index: 0 night, 8 dawn, 12 day, 20 dusk.
+    /// </summary>
+    public string[] labels = new string[]{"night","dawn","day","dusk"};
+    public int startingTime = 1;
+
+    int currentTime;
+
+	void Start () {
+	}
+}
