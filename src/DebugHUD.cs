@@ -45,6 +45,14 @@ public class DebugHUD : MonoBehaviour {
 			_output.text = string.Empty;
 		}
 	}
+
+	void Update () {
+		// One "category: text" line per recorded category.
+		string text = string.Empty;
+		foreach (DictionaryEntry entry in _debugCategories)
+			text += entry.Key + ": " + entry.Value + "\n";
+		_output.text = text;
+	}
 	
 	public static void Log (string text) {
 		if (_instance != null)

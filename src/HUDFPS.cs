@@ -10,4 +10,18 @@ public class HUDFPS : MonoBehaviour {
 		// The first readout period counts down from the full updateInterval, 0.5 s by default.
 		timeleft = updateInterval;
 	}
+
+	void Update() {
+		timeleft -= Time.deltaTime;
+		accum += Time.timeScale / Time.deltaTime;
+		++frames;
+
+		// At the end of each period the average frame rate is logged and a new period starts.
+		if (timeleft <= 0.0f) {
+			DebugHUD.Log("FPS", (accum / frames).ToString("F1"));
+			timeleft = updateInterval;
+			accum = 0.0f;
+			frames = 0;
+		}
+	}
 }

@@ -14,6 +14,25 @@ public class TimeSwitcherButton : MonoBehaviour {
 
     int currentTime;
 
+    Text buttonLabel;
+
 	void Start () {
+        var button = GetComponent<Button>();
+        buttonLabel = button.GetComponentInChildren<Text>();
+        currentTime = startingTime;
+
+        button.onClick.AddListener(() =>
+        {
+            currentTime = ++currentTime >= times.Length ? 0 : currentTime;
+            UpdateState();
+        });
+
+        UpdateState();
 	}
+
+    void UpdateState()
+    {
+        sky.Cycle.Hour = times[currentTime];
+        buttonLabel.text = labels[currentTime];
+    }
 }

@@ -1,0 +1,12 @@
+public class Constants
+{
+    public enum EnemyType
+    {
+        kEnemyNone
+    }
+
+    public enum ExtraType
+    {
+        kExtraNone
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FamilyController : MonoBehaviour
+{
+    public GameObject cub;
+
+    public void CubBorned()
+    {
+        Controller.SetCubBorned();
+        cub.SetActive(true);
+    }
+}

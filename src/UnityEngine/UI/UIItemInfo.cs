@@ -1,0 +1,10 @@
+namespace UnityEngine.UI
+{
+    using System;
+
+    [Serializable]
+    public class UIItemInfo
+    {
+        public int ID;
+    }
+}
