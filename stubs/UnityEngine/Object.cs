@@ -17,7 +17,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
         public static bool operator ==(Object a, Object b) => a && b ? ReferenceEquals(a, b) : !a && !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object o) => o is Object other ? this == other : o == null && !this;
+        public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
 
         public static void Destroy(Object obj) => Engine.Doom(obj);
