@@ -63,6 +63,8 @@ namespace UnityEngine
         /// <summary>Starts an empty world: no objects, assets, scenes or saved settings, at time 0.</summary>
         public static void Reset()
         {
+            foreach (Object o in scene.SelectMany(g => g.components.Append<Object>(g)))
+                o.destroyed = true;
             foreach (IList list in new IList[] { scene, invokes, routines, pending, doomed, buildScenes, Resources.assets, GUI.clicks })
                 list.Clear();
             builders.Clear();
