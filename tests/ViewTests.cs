@@ -143,10 +143,9 @@ public class ViewTests
     {
         Rigidbody body = StartProp(false);
         GameObject rock = Make("Rock");
-        Assert.True(body.IsSleeping());
 
         body.gameObject.SendMessage("OnCollisionEnter", new Collision(rock, new Vector3(0, 0, 4)));
-        Assert.True(body.isKinematic);
+        Assert.True(body.isKinematic && body.IsSleeping());
         body.gameObject.SendMessage("OnCollisionEnter", new Collision(rock, new Vector3(0, 0, 5)));
         Assert.False(body.isKinematic);
         Assert.True(body.useGravity);
