@@ -115,12 +115,16 @@ public class StoryTests
         sceneQuest.externalQuestIndex = 1;
         sceneQuest.miniQuests = new MiniQuest[0];
         sceneQuest.indicatorsTransforms = new Transform[0];
+        sceneQuest.miniMapGraphicPrefab = Make("Marker");
+        sceneQuest.miniMapIcon = new Sprite();
         MainScene.questScheduler.sceneQuests = new[] { sceneQuest };
         Engine.Frame(0.1f);
 
         Assert.True(Controller.IsQuestComplete(2, 0));
         Assert.True(sceneQuest.enabled);
         Assert.Equal("Quest 2: Quest 2", ui.questTitleText.text);
+        Engine.Frame(0.3f);
+        Assert.Same(sceneQuest.miniMapGraphicPrefab, sceneQuest.GetComponent<bl_MiniMapItem>().GraphicPrefab);
         MainScene.Touch(sceneQuest);
         Engine.Frame(0.1f);
         Assert.True(Controller.IsQuestComplete(2, 1));

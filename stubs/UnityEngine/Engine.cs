@@ -71,6 +71,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             activeScene = 0;
             sceneToLoad = null;
+            inFrame = false;
             Time.time = 0;
             Time.timeScale = 1;
         }
@@ -142,12 +143,14 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Tree(GameObject root) =>
             new[] { root }.Concat(root.transform.children.SelectMany(t => Tree(t.gameObject)));
 
-        // A message reaches a script's own method of that name, public or not, with or without its argument.
+        // A message reaches a script's own method of that name, public or not, that takes its argument or none.
         internal static void Call(Component c, string message, object arg = null)
         {
             for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
             {
-                MethodInfo m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(x => x.Name == message && x.GetParameters().Length <= (arg == null ? 0 : 1))
+                    .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
                 if (m == null)
                     continue;
                 try
