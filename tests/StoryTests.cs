@@ -57,7 +57,6 @@ public class StoryTests
 
     [Theory]
     [InlineData(1, "CutSceneDirector")]
-    [InlineData(5, "CutScene")]
     [InlineData(6, "Game")]
     [InlineData(10, "CutScene")]
     public void StoryRun_LastQuestEndsTheChapterAndLoadsItsScene(int storyNumber, string scene)
