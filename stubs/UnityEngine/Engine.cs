@@ -257,6 +257,7 @@ namespace UnityEngine
         }
 
         // Copies the object's whole hierarchy; references inside it point at the copies, as a prefab's do.
+        // The copies wake once their fields are set.
         internal static Object Clone(Object original)
         {
             GameObject root = (original as Component)?.gameObject ?? (GameObject)original;
@@ -267,6 +268,8 @@ namespace UnityEngine
                 for (Type t = pair.Key.GetType(); pair.Key is Component && !(pair.Key is Transform) && t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
+            foreach (GameObject g in Tree(copy))
+                g.inScene = true;
             foreach (Component c in Tree(copy).SelectMany(g => g.components).ToArray())
                 Wake(c);
             return map[original];
@@ -274,7 +277,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject g, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(g.name, g.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { tag = g.tag, active = g.active };
+            var copy = new GameObject(g.name, g.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { tag = g.tag, active = g.active, inScene = false };
             map[g] = copy;
             map[g.transform] = copy.transform;
             copy.transform.localPosition = g.transform.localPosition;
