@@ -202,6 +202,13 @@ public class ViewTests
         var shifts = Enumerable.Range(0, 8).Select(i => text.mesh[i * 6].position - text.mesh[48].position).ToList();
         Assert.Equal(8, shifts.Distinct().Count());
         Assert.All(shifts, s => Assert.True(s.x * s.x <= 1 && s.y * s.y <= 1 && s.sqrMagnitude > 0));
+
+        // Under best fit the shift scales with the font size used.
+        text.resizeTextForBestFit = true;
+        text.resizeTextMaxSize = 21;
+        text.cachedTextGenerator.fontSizeUsedForBestFit = 10;
+        text.SetVerticesDirty();
+        Assert.Equal(new Vector3(0.5f, -0.5f, 0), text.mesh[0].position - text.mesh[48].position);
     }
 
     [Fact]
