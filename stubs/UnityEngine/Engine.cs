@@ -85,9 +85,10 @@ namespace UnityEngine
             Component[] waking = pending.ToArray();
             pending.Clear();
             foreach (Component c in waking)
+            {
                 c.deferred = false;
-            foreach (Component c in waking)
                 Refresh(c);
+            }
             foreach (Component c in Live())
                 if (!c.started)
                 {
@@ -197,7 +198,7 @@ namespace UnityEngine
                 c.awoken = true;
                 Call(c, "Awake");
             }
-            bool live = c.awoken && !c.destroyed && g.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
+            bool live = c.awoken && g.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
             if (live != c.live)
             {
                 c.live = live;
@@ -262,7 +263,7 @@ namespace UnityEngine
         {
             GameObject root = (original as Component)?.gameObject ?? (GameObject)original;
             var map = new Dictionary<Object, Object>();
-            GameObject copy = CloneTree(root, map);
+            GameObject copy = CloneTree(root, null, map);
             copy.name = root.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
                 for (Type t = pair.Key.GetType(); pair.Key is Component && !(pair.Key is Transform) && t != typeof(Component); t = t.BaseType)
@@ -275,9 +276,10 @@ namespace UnityEngine
             return map[original];
         }
 
-        static GameObject CloneTree(GameObject g, Dictionary<Object, Object> map)
+        static GameObject CloneTree(GameObject g, Transform parent, Dictionary<Object, Object> map)
         {
             var copy = new GameObject(g.name, g.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { tag = g.tag, active = g.active, inScene = false };
+            copy.transform.SetParent(parent);
             map[g] = copy;
             map[g.transform] = copy.transform;
             copy.transform.localPosition = g.transform.localPosition;
@@ -290,12 +292,7 @@ namespace UnityEngine
                 map[c] = clone;
             }
             foreach (Transform child in g.transform.children)
-            {
-                Transform childCopy = CloneTree(child.gameObject, map).transform;
-                childCopy.parent = copy.transform;
-                childCopy.localPosition = child.localPosition;
-                childCopy.localRotation = child.localRotation;
-            }
+                CloneTree(child.gameObject, copy.transform, map);
             return copy;
         }
 
