@@ -30,6 +30,7 @@ public class DebugHUD : MonoBehaviour {
 		if (_output == null) {
 			Debug.LogError("DebugHUD > GuiText component not found");
 			gameObject.SetActive(false);
+			return;
 		}
 		// Silent mode removes the text object and this component, so _instance stays null and
 		// every Log call is dropped.

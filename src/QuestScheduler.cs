@@ -64,9 +64,8 @@ public class QuestScheduler : MonoBehaviour
 
                     for (int i = 0; i < allSceneQuests.Length; i++)
                     {
-                        // Only the first scene quest with the same story and quest number is
-                        // initialised, which may differ from the one subscribed above.
-                        if(allSceneQuests[i].externalStoryNumber == sceneQuest.externalStoryNumber && allSceneQuests[i].externalQuestIndex == sceneQuest.externalQuestIndex)
+                        // Only the scene quest subscribed above is initialised, once it is found in the scene.
+                        if(allSceneQuests[i] == sceneQuest)
                         {
                             allSceneQuests[i].Init();
                             break;

@@ -135,6 +135,11 @@ public class WakeOnTouch : MonoBehaviour {
         transform.position = originalPosition;
         transform.rotation = originalRotation;
 		Rigidbody rb = GetComponent<Rigidbody>();
+		// Wake allows a root without a body of its own; then only its pose is restored.
+		if (rb == null) {
+			activated = false;
+			return;
+		}
 		// Non-kinematic with gravity off, then asleep, so it holds the restored pose until the
 		// next Wake turns gravity back on.
 		rb.isKinematic = false;

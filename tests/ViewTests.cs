@@ -173,6 +173,16 @@ public class ViewTests
         Assert.Equal(Vector3.zero, body.transform.position);
         Assert.True(body.IsSleeping());
         Assert.False(body.useGravity);
+
+        // A root with no body of its own, whose child bodies are woken, is put back too.
+        GameObject pile = Make("Pile", null, typeof(WakeOnTouch));
+        pile.GetComponent<WakeOnTouch>().resetPlacement = true;
+        Make("Box", pile.transform, typeof(Rigidbody));
+        Engine.Frame(0.1f);
+        pile.SendMessage("OnCollisionEnter", new Collision(player));
+        pile.transform.position = new Vector3(0, 0, 3);
+        Frames(160);
+        Assert.Equal(Vector3.zero, pile.transform.position);
     }
 
     [Fact]
