@@ -18,10 +18,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private bool m_UseGraphicAlpha = true;
 
-        public NicerOutline()
-        {
-        }
-
         /// <summary>
         /// Appends copies of verts[start..end), then turns the originals in that range into the
         /// shifted shadow. The plain copies end up later in the list and draw on top.
@@ -42,14 +38,14 @@ namespace UnityEngine.UI
                 position.x += x;
                 position.y += y;
                 item.position = position;
-                Color32 color2 = color;
+                Color32 shadowColor = color;
                 if (this.m_UseGraphicAlpha)
                 {
                     // Scales the effect alpha by the vertex alpha. For example, 128 * 128 / 255 =
                     // 64, and a transparent vertex gives an invisible shadow.
-                    color2.a = (byte) ((color2.a * verts[i].color.a) / 0xff);
+                    shadowColor.a = (byte) ((shadowColor.a * verts[i].color.a) / 0xff);
                 }
-                item.color = color2;
+                item.color = shadowColor;
                 verts[i] = item;
             }
         }
@@ -73,16 +69,16 @@ namespace UnityEngine.UI
             {
                 return;
             }
-            Text component = base.GetComponent<Text>();
-            float num = 1f;
-            if ((component != null) && component.resizeTextForBestFit)
+            Text text = base.GetComponent<Text>();
+            float bestFitScale = 1f;
+            if ((text != null) && text.resizeTextForBestFit)
             {
                 // Under best fit the offset scales with the size actually used. For example, size
                 // 10 with resizeTextMaxSize 20 gives 10 / 19 ≈ 0.53.
-                num = ((float) component.cachedTextGenerator.fontSizeUsedForBestFit) / ((float) (component.resizeTextMaxSize - 1));
+                bestFitScale = (float) text.cachedTextGenerator.fontSizeUsedForBestFit / (text.resizeTextMaxSize - 1);
             }
-            float x = this.effectDistance.x * num;
-            float y = this.effectDistance.y * num;
+            float x = this.effectDistance.x * bestFitScale;
+            float y = this.effectDistance.y * bestFitScale;
             int start = 0;
             int end = verts.Count;
             // Each pass shadows the plain copies the previous pass appended. After eight passes
