@@ -36,29 +36,29 @@ namespace UnityEngine.UI
                 return;
             }
             int count = vertexList.Count;
-            float bY = vertexList[0].position.y;
-            float tY = vertexList[0].position.y;
+            float bottomY = vertexList[0].position.y;
+            float topY = vertexList[0].position.y;
             for (int i = 1; i < count; i++)
             {
                 float y = vertexList[i].position.y;
                 // The else-if holds because the first vertex seeds both bounds, and no later value
                 // can be both a new top and a new bottom.
-                if (y > tY)
+                if (y > topY)
                 {
-                    tY = y;
+                    topY = y;
                 }
-                else if (y < bY)
+                else if (y < bottomY)
                 {
-                    bY = y;
+                    bottomY = y;
                 }
             }
-            float uiElementHeight = tY - bY;
+            float uiElementHeight = topY - bottomY;
             for (int i = 0; i < count; i++)
             {
                 UIVertex vertex = vertexList[i];
                 // Example: height 20 and a vertex 5 above the bottom gives t = 0.25, a quarter of
                 // the way from bottomColor to topColor.
-                vertex.color = (Color32) ((Color) vertex.color * Color.Lerp(this.bottomColor, this.topColor, (vertex.position.y - bY) / uiElementHeight));
+                vertex.color = vertex.color * Color.Lerp(this.bottomColor, this.topColor, (vertex.position.y - bottomY) / uiElementHeight);
                 vertexList[i] = vertex;
             }
         }
