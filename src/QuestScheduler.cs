@@ -37,14 +37,14 @@ public class QuestScheduler : MonoBehaviour
             //prefab quest
             if (prefab != null)
             {
-                RunTimeQuest question = Instantiate(prefab) as RunTimeQuest;
+                RunTimeQuest runTimeQuest = Instantiate(prefab) as RunTimeQuest;
 
-                if (question.questTitle.Contains("CharacterName")) question.questTitle = question.questTitle.Replace("CharacterName","Horse");
-                if (question.questDescription.Contains("CharacterName")) question.questDescription = question.questDescription.Replace("CharacterName", "Horse");
+                if (runTimeQuest.questTitle.Contains("CharacterName")) runTimeQuest.questTitle = runTimeQuest.questTitle.Replace("CharacterName","Horse");
+                if (runTimeQuest.questDescription.Contains("CharacterName")) runTimeQuest.questDescription = runTimeQuest.questDescription.Replace("CharacterName", "Horse");
 
-                question.transform.localScale = Vector3.one;
-                question.Init(storyNumber,questIndex, true);
-                question.onQuestComplete += OnQuestComplete;
+                runTimeQuest.transform.localScale = Vector3.one;
+                runTimeQuest.Init(storyNumber,questIndex, true);
+                runTimeQuest.onQuestComplete += OnQuestComplete;
                 Debug.Log("setup runtime quest");
                 questController.UpdateQuestTitleOnGamePlay(playSound);
             }
