@@ -43,12 +43,12 @@ public class GUIController : MonoBehaviour {
             }
             // Button N uses ListaPrefInst[N-1]. The array needs at least ten entries, or the later
             // buttons throw IndexOutOfRangeException.
-            GameObject b = Instantiate(ListaPrefInst[0], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            GameObject model = Instantiate(ListaPrefInst[0], Vector3.zero, Quaternion.identity) as GameObject;
             // The tag is what lets the next button press find and remove this instance.
-            b.gameObject.tag = "Finish";
+            model.tag = "Finish";
             // Spin is added here, so prefabs need no Rotate of their own. One that already has it
             // gets two, turning at the sum of both speeds.
-            b.AddComponent<Rotate>();
+            model.AddComponent<Rotate>();
 
         }
 
@@ -61,9 +61,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[1], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[1], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
@@ -76,9 +76,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[2], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[2], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
@@ -91,9 +91,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[3], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[3], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
@@ -106,9 +106,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[4], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[4], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
@@ -121,9 +121,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[5], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[5], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
@@ -136,9 +136,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[6], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[6], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
@@ -151,9 +151,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[7], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[7], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
@@ -166,9 +166,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[8], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[8], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
@@ -181,9 +181,9 @@ public class GUIController : MonoBehaviour {
             {
                 Destroy(ListPrefab[i]);
             }
-            GameObject b = Instantiate(ListaPrefInst[9], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-            b.gameObject.tag = "Finish";
-            b.AddComponent<Rotate>();
+            GameObject model = Instantiate(ListaPrefInst[9], Vector3.zero, Quaternion.identity) as GameObject;
+            model.tag = "Finish";
+            model.AddComponent<Rotate>();
 
         }
 
