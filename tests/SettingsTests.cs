@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 10-17: the settings panel's buttons, the spawn points and the level changer, on the engine stand-in alone.
+// The settings panel's buttons, the spawn points and the level changer, on the engine stand-in alone.
 public class SettingsTests
 {
     public SettingsTests()

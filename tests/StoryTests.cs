@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 1-9: the story, the quests, the tasks and the rescue, in the main scene as the example builds it.
+// The story, the quests, the tasks and the rescue, in the main scene as the example builds it.
 public class StoryTests
 {
     UIController ui => MainScene.gameController.uiController;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 18-26: the model viewer, the debug HUD, the camera and render scripts, the physics props, the UI
+// The model viewer, the debug HUD, the camera and render scripts, the physics props, the UI
 // effects and the data lists, on the engine stand-in alone.
 public class ViewTests
 {
