@@ -3,10 +3,10 @@ using UnityEngine;
 public class QuestMessage : MonoBehaviour
 {
     public string message;
+    public float showDelay;
     /// <summary>
     /// messageDuration is passed in quarter-second steps, e.g. 2 s becomes 8.
     /// </summary>
-    public float showDelay;
     public float messageDuration;
 
     private bool isMessageShown;
